@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Hides or shows its own object every frame based on hidden.
+/// </summary>
+public class HiddenDoor : MonoBehaviour {
+
+    public bool hidden = true;
+    Doors door;
+    Enemy_Ai_Smasher boss;
+
+	// Use this for initialization
+	void Start () {
+        door = this.gameObject.GetComponentInChildren<Doors>();
+        boss = GameObject.FindGameObjectWithTag("Boss").GetComponent<Enemy_Ai_Smasher>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	    
+        if(hidden)
+        {
+            // Once inactive, this object's Update no longer runs, so only outside code can show it
+            // again.
+            this.gameObject.SetActive(false);
+        }
+        else
+        {
+            this.gameObject.SetActive(true);
+        }
+	}
+}
