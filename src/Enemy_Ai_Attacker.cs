@@ -96,13 +96,13 @@ public class Enemy_Ai_Attacker : MonoBehaviour {
                 // its right.
                 this.transform.localScale = new Vector3(-1, 1, 1);
                 facingLeft = false;
-                direction = -1;
+                direction = 1;
             }
             else
             {
                 this.transform.localScale = new Vector3(1, 1, 1);
                 facingLeft = true;
-                direction = 1;
+                direction = -1;
             }
         }
     }
