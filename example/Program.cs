@@ -118,12 +118,18 @@ public static class Program
         Find<Transform>("Player").position = new Vector2(x, 0);
     }
 
+    // Interact pressed and held for one frame, then the screen catches up.
     public static void Press()
+    {
+        PressOneFrame();
+        Run(0.1f);
+    }
+
+    public static void PressOneFrame()
     {
         Input.SetButton("Interact", true);
         Engine.Frame(FrameTime);
         Input.SetButton("Interact", false);
-        Run(0.1f);
     }
 
     public static T Find<T>(string name) where T : Component
@@ -183,8 +189,9 @@ public static class Program
     {
         GameObject attacker = Body("Attacker", x, 1, false);
         attacker.AddComponent<Enemy_Ai_Attacker>().target = Find<Transform>("Player");
-        Body("AttackTrigger", x, 3, true).transform.parent = attacker.transform;
-        Find<Transform>("AttackTrigger").gameObject.AddComponent<Attacker_Ai_Attack_Trigger>();
+        GameObject trigger = Body("AttackTrigger", x, 3, true);
+        trigger.transform.parent = attacker.transform;
+        trigger.AddComponent<Attacker_Ai_Attack_Trigger>();
     }
 
     public static void BossRoom()
@@ -194,15 +201,17 @@ public static class Program
         boss.tag = "Boss";
         GameObject gate = Body("Gate", 28, 1, false);
         boss.AddComponent<Enemy_Ai_Smasher>().gate = gate;
-        Body("SuperHitbox", 20, 60, true).transform.parent = boss.transform;
-        Find<Transform>("SuperHitbox").gameObject.AddComponent<Enemy_Super>();
+        GameObject hitbox = Body("SuperHitbox", 20, 60, true);
+        hitbox.transform.parent = boss.transform;
+        hitbox.AddComponent<Enemy_Super>();
         GameObject bossDoor = Body("BossDoor", 32, 2, true);
         bossDoor.tag = "BossDoor";
         bossDoor.AddComponent<Doors>();
         GameObject hidden = Body("HiddenDoor", 40, 2, false);
         hidden.AddComponent<HiddenDoor>();
-        Find<Transform>("Door").parent = hidden.transform;
-        Find<Transform>("Door").position = new Vector2(40, 0);
+        Transform door = Find<Transform>("Door");
+        door.parent = hidden.transform;
+        door.position = new Vector2(40, 0);
     }
 
     // A room: the player carrying its sword, the HUD, and a door to the next room.

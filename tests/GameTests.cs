@@ -77,7 +77,7 @@ public class GameTests
         GameObject.Find("Door").tag = "BossDoor";
         Program.Walk(30);
         Program.Run(0.02f);
-        World.PressOneFrame();
+        Program.PressOneFrame();
         Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(2, World.Gm.currentFloor);
     }

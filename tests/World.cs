@@ -34,11 +34,4 @@ static class World
         Load(1);
         return Program.Find<Player>("Player");
     }
-
-    public static void PressOneFrame()
-    {
-        Input.SetButton("Interact", true);
-        Engine.Frame(0.02f);
-        Input.SetButton("Interact", false);
-    }
 }
