@@ -80,7 +80,7 @@ public static class Program
         }
 
         Run(6);
-        Show("Six seconds beside the boss: the super attack lands; the hidden door is out of sight: " + (GameObject.Find("HiddenDoor") == null));
+        Show("Six seconds beside the boss: the super attack lands; the hidden door is out of sight: " + (GameObject.Find("Door") == null));
         Walk(Find<Transform>("Smasher").position.x - 2);
         Find<Enemy_Ai_Smasher>("Smasher").ApplyDamage(1);
         Run(0.1f);

@@ -59,9 +59,8 @@ public class Doors : MonoBehaviour {
                     player.SaveStats();
                     gm.currentFloor++;
                     SceneManager.LoadScene(SceneToBeLoaded);
+                    return;
                 }
-                // This also runs after a boss-door load, so stats are saved and the scene is
-                // loaded a second time.
                 player.SaveStats();
                 SceneManager.LoadScene(SceneToBeLoaded);
             }
@@ -71,7 +70,7 @@ public class Doors : MonoBehaviour {
 
     void OnTriggerExit2D(Collider2D col)
     {
-        // Clears playerNear for any collider that leaves, not only the player.
-        playerNear = false;
+        if (col.CompareTag("Player"))
+            playerNear = false;
     }
 }

@@ -52,8 +52,7 @@ public class Enemy_Ai_Attacker : MonoBehaviour {
         if (curHP > maxHP)
             curHP = maxHP;
 
-        // Death here does not grant experience; experience is only granted in ApplyDamage on an
-        // exact zero.
+        // Death here does not grant experience; ApplyDamage grants it.
         if(curHP <= 0)
             Destroy(this.gameObject);
 
@@ -112,9 +111,7 @@ public class Enemy_Ai_Attacker : MonoBehaviour {
         curHP -= damage;
         Knockback();
 
-        // Experience is granted only when HP lands on exactly 0; a hit that overshoots below zero
-        // grants nothing.
-        if(curHP == 0)
+        if(curHP <= 0)
         {
             gm.ApplyExp(exp);
         }

@@ -124,8 +124,7 @@ public class Enemy_Ai_Smasher : MonoBehaviour {
             gameObject.GetComponent<Animation>().Play("Red_Flash");
             Knockback();
 
-            // Experience is paid only on exactly 0; with maxHP 1, any hit of 2 or more skips it.
-            if (curHP == 0)
+            if (curHP <= 0)
             {
                 gm.ApplyExp(exp);
             }
@@ -143,9 +142,7 @@ public class Enemy_Ai_Smasher : MonoBehaviour {
 
     private void Knockback()
     {
-        // Compares absolute x values, so the push direction is only correct while both positions
-        // share the same sign.
-        if (Mathf.Abs(this.transform.position.x) > Mathf.Abs(player.transform.position.x))
+        if (this.transform.position.x > player.transform.position.x)
         {
             rb2d.AddForce(new Vector2(500f, 100));
         }

@@ -103,8 +103,7 @@ public class Enemy_Ai_Wanderer : MonoBehaviour {
             gameObject.GetComponent<Animation>().Play("Red_Flash");
             Knockback();
 
-            // Experience only on exactly 0 HP; overkill damage drops none.
-            if (curHP == 0)
+            if (curHP <= 0)
             {
                 gm.ApplyExp(exp);
             }
@@ -122,9 +121,7 @@ public class Enemy_Ai_Wanderer : MonoBehaviour {
 
     private void Knockback()
     {
-        // Push direction uses absolute x, so it is only correct while both positions are on the
-        // same side of zero.
-        if (Mathf.Abs(this.transform.position.x) > Mathf.Abs(player.transform.position.x))
+        if (this.transform.position.x > player.transform.position.x)
         {
             rb2d.AddForce(new Vector2(500f, 100));
         }

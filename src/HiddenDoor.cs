@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Hides or shows its own object every frame based on hidden.
+/// Hides or shows its door every frame based on hidden.
 /// </summary>
 public class HiddenDoor : MonoBehaviour {
 
@@ -20,13 +20,11 @@ public class HiddenDoor : MonoBehaviour {
 	    
         if(hidden)
         {
-            // Once inactive, this object's Update no longer runs, so only outside code can show it
-            // again.
-            this.gameObject.SetActive(false);
+            door.gameObject.SetActive(false);
         }
         else
         {
-            this.gameObject.SetActive(true);
+            door.gameObject.SetActive(true);
         }
 	}
 }

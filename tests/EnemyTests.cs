@@ -4,7 +4,7 @@ using Xunit;
 public class EnemyTests
 {
     [Fact]
-    public void WandererHurtsOnContactAndPaysExpOnlyOnExactlyZero()
+    public void WandererHurtsOnContactAndPaysExpOnTheKillingHit()
     {
         Player player = World.Room(() => Program.Room(5));
         Program.Walk(Program.Find<Transform>("Wanderer").position.x);
@@ -22,7 +22,7 @@ public class EnemyTests
 
         World.Load(1);
         Program.Find<Enemy_Ai_Wanderer>("Wanderer").ApplyDamage(3);
-        Assert.Equal(5, World.Gm.exp);
+        Assert.Equal(10, World.Gm.exp);
     }
 
     [Fact]
@@ -85,7 +85,9 @@ public class EnemyTests
         Assert.Equal(2, player.GetHP());
         Assert.InRange(attacker.attackCooldown, 2.9f, 3);
 
-        attacker.ApplyDamage(100);
+        attacker.ApplyDamage(60);
+        Assert.Equal(0, World.Gm.exp);
+        attacker.ApplyDamage(60);
         Assert.Equal(20, World.Gm.exp);
     }
 
@@ -108,7 +110,7 @@ public class EnemyTests
         Assert.False(boss.useSuper);
         Assert.True(boss.superTimer > 5.5f);
 
-        boss.ApplyDamage(1);
+        boss.ApplyDamage(2);
         Program.Run(0.04f);
         Assert.Null(GameObject.Find("Gate"));
         Assert.NotNull(GameObject.Find("Smasher"));

@@ -83,7 +83,7 @@ public class GameTests
     }
 
     [Fact]
-    public void HiddenDoorHidesItself()
+    public void HiddenDoorHidesItsDoorUntilShown()
     {
         World.Room(() =>
         {
@@ -92,8 +92,10 @@ public class GameTests
             Program.Body("HiddenDoor", 40, 2, false).AddComponent<HiddenDoor>();
             Program.Find<Transform>("Door").parent = Program.Find<Transform>("HiddenDoor");
         });
-        Assert.Null(GameObject.Find("HiddenDoor"));
         Assert.Null(GameObject.Find("Door"));
+        Program.Find<HiddenDoor>("HiddenDoor").hidden = false;
+        Program.Run(0.02f);
+        Assert.NotNull(GameObject.Find("Door"));
     }
 
     [Fact]
