@@ -45,7 +45,7 @@ public class Enemy_Ai_Chaser : MonoBehaviour {
             curHP = maxHP;
 
         // Experience is given here on any HP at or below zero, unlike the other enemies, which
-        // require exactly zero.
+        // give it in ApplyDamage.
         if (curHP <= 0)
         {
             gm.ApplyExp(exp);
