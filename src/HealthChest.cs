@@ -38,7 +38,7 @@ public class HealthChest : MonoBehaviour {
             if(Input.GetButtonDown("Interact"))
             {
                 playerEnter = true;
-                // Goes through SetHP, which is left to handle any clamp to max HP.
+                // Goes through SetHP; the Player clamps HP to its max on its next Update.
                 player.SetHP(player.GetHP() + 3);
                 // Emptying the chest blocks both handlers from healing again.
                 empty = true;
